@@ -10,6 +10,7 @@ namespace WDDiscoveryMonitor
     {
         private static void Main(string[] args)
         {
+            Console.CancelKeyPress += Console_CancelKeyPress;
             try
             {
                 var parser = new ArgumentsParser();
@@ -82,6 +83,7 @@ namespace WDDiscoveryMonitor
 
         private static void Log(string message)
         {
+            Console.WriteLine(message);
         }
     }
 }
