@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Interop;
@@ -7,6 +8,8 @@ using MVVM;
 using WDLocale;
 using ObsaVio.DordaRia.Models;
 using ObsaVio.DordaRia.ViewModels;
+
+[assembly: BootstrapperApplication(typeof(ObsaVio.DordaRia.DordaRia))]
 
 namespace ObsaVio.DordaRia
 {
