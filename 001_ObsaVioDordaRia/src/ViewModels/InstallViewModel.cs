@@ -7,6 +7,7 @@ namespace ObsaVio.DordaRia.ViewModels
 {
     public class InstallViewModel : ObservableObject
     {
+        private readonly InstallModel Model;
         private IPageViewModel _currentPage;
         private bool _showShield;
         private bool _showCancel = true;
@@ -19,8 +20,6 @@ namespace ObsaVio.DordaRia.ViewModels
         }
 
         #region Properties
-
-        public InstallModel Model { get; private set; }
 
         public IPageViewModel CurrentPage
         {
