@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 
 namespace WDDiscoveryMonitor
 {
@@ -23,7 +22,7 @@ namespace WDDiscoveryMonitor
             var startCommandArgs = new string[args.Length - 4];
             Array.Copy(args, 4, startCommandArgs, 0, startCommandArgs.Length);
 
-            data.StartCommandArgs = startCommandArgs.ToArray();
+            data.StartCommandArgs = startCommandArgs;
             return data;
         }
     }

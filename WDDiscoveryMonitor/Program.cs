@@ -16,7 +16,7 @@ namespace WDDiscoveryMonitor
                 var parser = new ArgumentsParser();
                 var data = parser.Parse(args);
 
-                Log($"Running with params: {data.Pid}, {data.MonitorFilePath}, {data.StartCommand}, {string.Join(" ", (object[])data.StartCommandArgs)}");
+                Log($"Running with params: {data.Pid}, {data.MonitorFilePath}, {data.StartCommand}, {string.Join(" ", data.StartCommandArgs)}");
 
                 Process process = null;
                 try
