@@ -143,7 +143,7 @@ namespace ObsaVio.DordaRia
                     return;
                 }
                 
-                if ((LaunchAction.Uninstall == Model.Command.Action) || Model._gInstalled)
+                if ((LaunchAction.Uninstall == Model.Command.Action) || Model.Installed)
                 {
                     rootViewModel.CurrentPage = new UninstallViewModel(Model, rootViewModel);
                 }

@@ -10,7 +10,7 @@ namespace ObsaVio.DordaRia.Models
     public class InstallModel
     {
         public IntPtr hwnd;
-        public bool _gInstalled;
+        public bool Installed;
         public bool CancelRequested;
 
         public InstallModel(BootstrapperApplication application)
@@ -20,7 +20,7 @@ namespace ObsaVio.DordaRia.Models
             Version = Engine.VersionVariables["WixBundleVersion"];
             DetectCompleteEvent = new ManualResetEvent(false);
 
-            application.DetectBegin += (sender, e) => _gInstalled = e.Installed;
+            application.DetectBegin += (sender, e) => Installed = e.Installed;
             application.DetectRelatedBundle += OnDetectRelatedBundle;
             application.DetectComplete += OnDetectComplete;
             application.PlanComplete += OnPlanComplete;
