@@ -15,7 +15,7 @@ namespace ObsaVio.DordaRia
 {
 	public class DordaRia : BootstrapperApplication
     {
-		public static ObsaVio.DordaRia.ViewModels.InstallViewModel rootViewModel;
+		public static InstallViewModel rootViewModel;
 
 		/// <summary>
 		/// Gets the dispatcher for the bootstrapper user experience thread.
@@ -169,15 +169,15 @@ namespace ObsaVio.DordaRia
             return;
 
         }
-        catch (System.Exception e1)
+        catch (Exception e)
         {
-            Engine.Log(LogLevel.Error, e1.ToString());
+            Engine.Log(LogLevel.Error, e.ToString());
         }
         finally
         {
             if (Model.RebootRequired)
             {
-                Engine.Log(LogLevel.Verbose, "DordaRia: Engine Quit :" + Msi.ERROR_SUCCESS_REBOOT_REQUIRED.ToString());
+                Engine.Log(LogLevel.Verbose, "DordaRia: Engine Quit :" + Msi.ERROR_SUCCESS_REBOOT_REQUIRED);
                 Engine.Quit(Msi.ERROR_SUCCESS_REBOOT_REQUIRED);
             }
             else

@@ -25,7 +25,7 @@ namespace ObsaVio.DordaRia
         {
             try
             {
-                using (System.IO.StreamReader sr = new System.IO.StreamReader(this.GetType().Assembly.GetManifestResourceStream("ObsaVio.DordaRia.Locale.VelleTix.tmx")))
+                using (StreamReader sr = new StreamReader(this.GetType().Assembly.GetManifestResourceStream("ObsaVio.DordaRia.Locale.VelleTix.tmx")))
                 {
                     LocaleMgr.AppName = "VelleTix";
                     LocaleMgr.AddLocaleFromXmlString(sr.ReadToEnd(), "VelleTix");
@@ -33,7 +33,7 @@ namespace ObsaVio.DordaRia
             }
             catch (Exception e)
             {
-                Console.WriteLine("Load locale error " + (e == null ? null : e.ToString()));
+                Console.WriteLine("Load locale error " + e);
             }
         }
 

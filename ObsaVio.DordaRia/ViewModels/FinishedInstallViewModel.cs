@@ -32,16 +32,16 @@ namespace ObsaVio.DordaRia.ViewModels
 
             if (isUninstall)
             {
-                ImageVisibility = System.Windows.Visibility.Hidden;
+                ImageVisibility = Visibility.Hidden;
             }
             else
             {
-                ImageVisibility = System.Windows.Visibility.Visible;
+                ImageVisibility = Visibility.Visible;
             }
         }
 
         
-        public System.Windows.Visibility ImageVisibility { get; set; }
+        public Visibility ImageVisibility { get; set; }
 
         protected void NextPage()
         {

@@ -16,9 +16,9 @@ namespace ObsaVio.DordaRia.ViewModels
 
         #region Imagery
 
-        public override System.Windows.Visibility ImageVisibility
+        public override Visibility ImageVisibility
         {
-            get { return System.Windows.Visibility.Visible; }
+            get { return Visibility.Visible; }
         }
 
         #endregion
